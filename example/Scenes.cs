@@ -86,7 +86,7 @@ public static class Scenes
 		GameObject camera = Camera(new Vector3(target.position.x + 1.69f, 0, -10));
 		camera.AddComponent<AudioSource>();
 		SongManager songs = camera.AddComponent<SongManager>();
-		songs.songs = new AudioClip[] { Clip("song1", 60), Clip("song2", 75), Clip("song3", 90) };
+		songs.songs = new AudioClip[] { Clip("song1", 3), Clip("song2", 4), Clip("song3", 5) };
 		songs.ending = Clip("ending", 8);
 		songs.muteButton = new GameObject("MuteButton");
 		songs.muteButton.AddComponent<Animator>();
