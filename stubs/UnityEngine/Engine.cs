@@ -10,7 +10,7 @@ namespace UnityEngine
 	/// <summary>The engine's own part, which a game's scripts never call: scenes, frames, touches.</summary>
 	public static class Engine
 	{
-		public class Routine
+		internal class Routine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
@@ -27,11 +27,11 @@ namespace UnityEngine
 		public static readonly List<string> labels = new List<string>();
 		public static readonly Dictionary<string, float> textures = new Dictionary<string, float>();
 		public static readonly SortedDictionary<string, int> prefs = new SortedDictionary<string, int>();
-		public static int frameCount;
 		internal static readonly List<Object> doomed = new List<Object>();
 		internal static readonly List<Touch> current = new List<Touch>();
 		internal static double time;
 		internal static string levelToLoad;
+		static int frameCount;
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly HashSet<Tuple<Collider2D, Collider2D>> overlaps = new HashSet<Tuple<Collider2D, Collider2D>>();
 
@@ -177,7 +177,10 @@ namespace UnityEngine
 			Wake();
 		}
 
-		/// <summary>Moves each body by gravity and velocity, stopped by solid colliders, then reports new trigger overlaps.</summary>
+		/// <summary>
+		/// Moves each body by gravity and velocity, stopped by the solid boxes that have no body (bodies pass
+		/// through each other), then reports new trigger overlaps.
+		/// </summary>
 		internal static void StepBodies(float dt, Vector2 gravity)
 		{
 			List<BoxCollider2D> solids = new List<BoxCollider2D>();
