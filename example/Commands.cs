@@ -32,8 +32,10 @@ public static class Commands
 			Touch(number, y);
 		else if (words[0] == "click" && (words.Length == 3 || words.Length == 4))
 			Click(words[1], words[2], words.Length == 4 ? words[3] : null);
-		else if (words[0] == "load" && words.Length == 2)
+		else if (words[0] == "load" && words.Length == 2 && Engine.sceneNames.Contains(words[1]))
 			Application.LoadLevel(words[1]);
+		else if (words[0] == "load")
+			Console.WriteLine("no scene " + string.Join(" ", words, 1, words.Length - 1));
 		else if (words[0] == "pause" && words.Length == 1)
 			Engine.Send("OnApplicationPause");
 		else if (words[0] == "seed" && words.Length == 2 && int.TryParse(words[1], out number))

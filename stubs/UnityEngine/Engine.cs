@@ -259,7 +259,14 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return loadedLevel < 0 ? string.Empty : Engine.sceneNames[loadedLevel]; } }
 
 		/// <summary>The scene changes at the end of the frame.</summary>
-		public static void LoadLevel(string name) { Engine.levelToLoad = name; }
+		public static void LoadLevel(string name)
+		{
+			if (Engine.sceneNames.Contains(name))
+				Engine.levelToLoad = name;
+			else
+				Debug.LogError("Level '" + name + "' is not in the scene list");
+		}
+
 		public static void LoadLevel(int index) { Engine.levelToLoad = Engine.sceneNames[index]; }
 
 		public static void OpenURL(string url) { Console.WriteLine("[browser] opens " + url); }
