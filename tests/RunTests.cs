@@ -23,7 +23,9 @@ public class RunTests : GameTest
 		Assert.Equal(-5, Find("Ninja").rigidbody2D.gravityScale);
 		Assert.Equal(5, Find("Ninja").rigidbody2D.velocity.x);
 		Assert.Equal(-1.5f, Find("Smoke(Clone)").transform.position.y);
-		Run("frames 150");
+		Run("frames 130");
+		Assert.True(Find("Tutorial").activeSelf);
+		Run("frames 20");
 		Assert.Equal(1, Find("Ninja").transform.position.y, 3);
 		Assert.False(Find("Tutorial").activeSelf);
 		Place("Ninja", 500.5f, 1);
