@@ -44,9 +44,7 @@ namespace UnityEngine
 		/// <summary>Empties the scene and the engine's state, as a fresh start of the player does.</summary>
 		public static void Reset()
 		{
-			objects.Clear();
-			routines.Clear();
-			overlaps.Clear();
+			EndScene();
 			doomed.Clear();
 			touches.Clear();
 			current.Clear();
@@ -145,7 +143,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours())
 				Call(b, "Update");
 			ResumeAll(false);
-			Physics2D.Step(Time.deltaTime);
+			StepBodies(Time.deltaTime, Physics2D.gravity);
 			labels.Clear();
 			textures.Clear();
 			foreach (MonoBehaviour b in Behaviours())
@@ -166,12 +164,18 @@ namespace UnityEngine
 				Load(levelToLoad);
 		}
 
-		static void Load(string name)
+		/// <summary>Ends the scene's objects, with their coroutines and trigger contacts.</summary>
+		static void EndScene()
 		{
-			levelToLoad = null;
 			objects.Clear();
 			routines.Clear();
 			overlaps.Clear();
+		}
+
+		static void Load(string name)
+		{
+			levelToLoad = null;
+			EndScene();
 			Application.loadedLevel = sceneNames.IndexOf(name);
 			sceneBuilders[Application.loadedLevel]();
 			Wake();
@@ -181,7 +185,7 @@ namespace UnityEngine
 		/// Moves each body by gravity and velocity, stopped by the solid boxes that have no body (bodies pass
 		/// through each other), then reports new trigger overlaps.
 		/// </summary>
-		internal static void StepBodies(float dt, Vector2 gravity)
+		static void StepBodies(float dt, Vector2 gravity)
 		{
 			List<BoxCollider2D> solids = new List<BoxCollider2D>();
 			List<Collider2D> all = new List<Collider2D>();
@@ -335,8 +339,6 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static Vector2 gravity = new Vector2(0, -9.81f);
-
-		internal static void Step(float dt) { Engine.StepBodies(dt, gravity); }
 
 		/// <summary>Finds the nearest collider on the mask's layers that the segment from origin meets.</summary>
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
