@@ -37,7 +37,10 @@ public static class Commands
 		else if (words[0] == "load")
 			Console.WriteLine("no scene " + string.Join(" ", words, 1, words.Length - 1));
 		else if (words[0] == "pause" && words.Length == 1)
-			Engine.Send("OnApplicationPause");
+		{
+			Engine.Send("OnApplicationPause", true);
+			Engine.Send("OnApplicationPause", false);
+		}
 		else if (words[0] == "seed" && words.Length == 2 && int.TryParse(words[1], out number))
 			UnityEngine.Random.seed = number;
 		else if (words[0] == "look" && words.Length == 1)

@@ -11,8 +11,9 @@ public class Fading : MonoBehaviour {
 	void OnGUI()
 	{
 		// Alpha moves fadeSpeed per second. At 0.5, a full fade takes 2 seconds. OnGUI can run
-		// several times a frame, and each pass adds a step.
-		alpha +=fadeDir*fadeSpeed*Time.deltaTime;
+		// several times a frame, so only the repaint pass adds a step.
+		if(Event.current.type == EventType.Repaint)
+			alpha +=fadeDir*fadeSpeed*Time.deltaTime;
 		// Clamping lets a later reversal of fadeDir take effect at once.
 		alpha = Mathf.Clamp01(alpha);
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);

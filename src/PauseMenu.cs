@@ -79,8 +79,8 @@ public class PauseMenu : MonoBehaviour {
 
                     pause = true;
 
-                    // upsideDown is inverted only when appPause is false. appPause is set by
-                    // OnApplicationPause and never cleared here.
+                    // upsideDown is inverted only when appPause is false. appPause is true only
+                    // while OnApplicationPause calls this.
                     if (!appPause) {
                         if (GameplayLogic.upsideDown == true)
                         {
@@ -158,12 +158,15 @@ public class PauseMenu : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Marks the pause as coming from the app before toggling, so Pause() skips the upside-down
-    /// inversion.
+    /// Pauses when the app goes to the background, marking the pause as coming from the app so
+    /// Pause() skips the upside-down inversion. Coming back leaves the game paused.
     /// </summary>
-    void OnApplicationPause() {
+    void OnApplicationPause(bool pauseStatus) {
         Debug.Log("Pause");
-        appPause = true;
-        Pause();
+        if (pauseStatus && !pause) {
+            appPause = true;
+            Pause();
+            appPause = false;
+        }
     }
 }

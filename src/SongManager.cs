@@ -87,8 +87,8 @@ public class SongManager : MonoBehaviour {
 						else
 						{
 							// Re-rolls one frame at a time until the pick matches neither previous
-							// song; nothing new starts meanwhile.
-							if(randomSong == previousSong || randomSong == previousSong2)
+							// song, as far as the number of songs allows; nothing new starts meanwhile.
+							if(randomSong == previousSong && songs.Length > 1 || randomSong == previousSong2 && songs.Length > 2)
 							{
 								//GenerateIDA
 								randomSong = Random.Range(0, songs.Length);	
@@ -133,7 +133,7 @@ public class SongManager : MonoBehaviour {
 						}
 						else
 						{
-							if(randomSong == previousSong || randomSong == previousSong2)
+							if(randomSong == previousSong && songs.Length > 1 || randomSong == previousSong2 && songs.Length > 2)
 							{
 								//GenerateIDA
 								randomSong = Random.Range(0, songs.Length);	

@@ -26,6 +26,12 @@ public class PauseAndMusicTests : GameTest
 		Assert.Equal(2, Said("[speaker] Camera: play song"));
 		Run("pause", "frames 1");
 		Assert.Equal(0, Time.timeScale);
+		// Back from the background, a tap on the pause button still leaves gravity as it was, and the
+		// app going to the background while paused stays paused.
+		Run("click Camera Pause", "frames 200", "click Camera Pause");
+		Assert.True(GameplayLogic.upsideDown);
+		Run("pause", "frames 1");
+		Assert.Equal(0, Time.timeScale);
 		Run("click Camera restart", "frames 2");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(GameplayLogic.gameStart);

@@ -66,15 +66,15 @@ namespace UnityEngine
 			return found;
 		}
 
-		/// <summary>Calls the message on the behaviour, if its script has it.</summary>
+		/// <summary>Calls the message on the behaviour, if its script has it, with the arguments or with none.</summary>
 		public static void Call(MonoBehaviour target, string message, params object[] args)
 		{
 			MethodInfo method = target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (method == null || method.GetParameters().Length != args.Length)
+			if (method == null || method.GetParameters().Length != args.Length && method.GetParameters().Length != 0)
 				return;
 			try
 			{
-				method.Invoke(target, args);
+				method.Invoke(target, method.GetParameters().Length == 0 ? new object[0] : args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -83,10 +83,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends the message to every behaviour of the active objects.</summary>
-		public static void Send(string message)
+		public static void Send(string message, params object[] args)
 		{
 			foreach (MonoBehaviour b in Behaviours())
-				Call(b, message);
+				Call(b, message, args);
 		}
 
 		internal static void Wake()
@@ -327,6 +327,15 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { Engine.labels.Add(text); }
 
 		public static void DrawTexture(Rect position, Texture image) { Engine.textures[image.name] = Mathf.Clamp01(color.a); }
+	}
+
+	public enum EventType { Layout, Repaint }
+
+	/// <summary>The stand-in runs OnGUI once a frame, as a repaint pass.</summary>
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type = EventType.Repaint;
 	}
 
 	public struct RaycastHit2D
