@@ -70,11 +70,14 @@ namespace UnityEngine
 		public static void Call(MonoBehaviour target, string message, params object[] args)
 		{
 			MethodInfo method = target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (method == null || method.GetParameters().Length != args.Length && method.GetParameters().Length != 0)
+			if (method == null)
+				return;
+			int count = method.GetParameters().Length;
+			if (count != args.Length && count != 0)
 				return;
 			try
 			{
-				method.Invoke(target, method.GetParameters().Length == 0 ? new object[0] : args);
+				method.Invoke(target, count == 0 ? new object[0] : args);
 			}
 			catch (TargetInvocationException e)
 			{
