@@ -11,7 +11,7 @@ public class MainMenu : MonoBehaviour
 	public GameObject[] menuUI;
 	public GameObject[] songLinksUI;
 	public Text facebookText;
-	private bool IsAuntifivated;
+	private bool IsAuthenticated;
 
 	public  string BannersUnityId = "YOUR_ADMOB_BANNER_UNIT_ID";
 	public GADBannerSize size = GADBannerSize.SMART_BANNER;
@@ -151,13 +151,13 @@ public class MainMenu : MonoBehaviour
 	{
 		// Logout clears the flag at once. Login only sets it later through OnAuth when the auth
 		// event fires.
-		if(IsAuntifivated)
+		if(IsAuthenticated)
 		{
 			SA_Singleton<SPFacebook>.instance.Logout ();
-			IsAuntifivated = false;
+			IsAuthenticated = false;
 		}
 
-		else if(!IsAuntifivated)
+		else if(!IsAuthenticated)
 		{
 			SA_Singleton<SPFacebook>.instance.Login ();
 		}
@@ -173,6 +173,6 @@ public class MainMenu : MonoBehaviour
 	}
 	
 	private void OnAuth() {
-		IsAuntifivated = true;
+		IsAuthenticated = true;
 	}
 }
