@@ -90,7 +90,6 @@ public class SongManager : MonoBehaviour {
 							// song, as far as the number of songs allows; nothing new starts meanwhile.
 							if(randomSong == previousSong && songs.Length > 1 || randomSong == previousSong2 && songs.Length > 2)
 							{
-								//GenerateIDA
 								randomSong = Random.Range(0, songs.Length);	
 							}
 							else
@@ -135,7 +134,6 @@ public class SongManager : MonoBehaviour {
 						{
 							if(randomSong == previousSong && songs.Length > 1 || randomSong == previousSong2 && songs.Length > 2)
 							{
-								//GenerateIDA
 								randomSong = Random.Range(0, songs.Length);	
 							}
 							else
